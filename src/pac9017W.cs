@@ -71,10 +71,9 @@ namespace pac9017WNet
 
     private static string AscArr2Str(byte[] b)
     {
-      // Each input byte becomes one two-byte UTF-16 char, so reading only b.Length bytes keeps
-      // just the first half of the text, e.g. 32 bytes give 16 chars. Any zero padding after the
-      // text stays in the string.
-      return System.Text.Encoding.Unicode.GetString(System.Text.Encoding.Convert(System.Text.Encoding.ASCII, System.Text.Encoding.Unicode, b), 0, b.Length);
+      // Each input byte becomes one two-byte UTF-16 char; the whole result is read and the zero
+      // padding after the text is cut off.
+      return System.Text.Encoding.Unicode.GetString(System.Text.Encoding.Convert(System.Text.Encoding.ASCII, System.Text.Encoding.Unicode, b)).TrimEnd('\0');
     }
 
     public static string Arr2Str(byte[] buffer)
