@@ -13,12 +13,12 @@ namespace pac9017WNet
 
     public static short LibVersion()
     {
-      return LANNOTRA.pac_i9017W_GetLibVersion();
+      return NativeMethods.pac_i9017W_GetLibVersion();
     }
 
     public static short FirmwareVersion(int slot, ref short firmware)
     {
-      return LANNOTRA.pac_i9017W_GetFirmwareVersion(slot, ref firmware);
+      return NativeMethods.pac_i9017W_GetFirmwareVersion(slot, ref firmware);
     }
 
     public static string LibDate()
@@ -26,28 +26,28 @@ namespace pac9017WNet
       // The native call fills this fixed 32-byte buffer and is given no length, so the library
       // must never write more than 32 bytes.
       byte[] libDate = new byte[32];
-      LANNOTRA.pac_i9017W_GetLibDate(libDate);
+      NativeMethods.pac_i9017W_GetLibDate(libDate);
       return pac9017W.AscArr2Str(libDate);
     }
 
     public static short Init(int slot)
     {
-      return LANNOTRA.pac_i9017W_Init(slot);
+      return NativeMethods.pac_i9017W_Init(slot);
     }
 
     public static short ReadAI(int slot, int ch, int gain, ref float fValue)
     {
-      return LANNOTRA.pac_i9017W_ReadAI(slot, ch, gain, ref fValue);
+      return NativeMethods.pac_i9017W_ReadAI(slot, ch, gain, ref fValue);
     }
 
     public static short ReadAIHex(int slot, int ch, int gain, ref short hex16Bit)
     {
-      return LANNOTRA.pac_i9017W_ReadAIHex(slot, ch, gain, ref hex16Bit);
+      return NativeMethods.pac_i9017W_ReadAIHex(slot, ch, gain, ref hex16Bit);
     }
 
     public static short IsSingleEnd(int slot) 
     {
-      return LANNOTRA.pac_i9017W_GetSingleEnd(slot);
+      return NativeMethods.pac_i9017W_GetSingleEnd(slot);
     }
 
     /// <summary>
@@ -56,17 +56,17 @@ namespace pac9017WNet
     /// </summary>
     public static void EnableSingleEnd(int slot, int enableStatus)
     {
-      LANNOTRA.pac_i9017W_SetSingleEnd(slot, enableStatus);
+      NativeMethods.pac_i9017W_SetSingleEnd(slot, enableStatus);
     }
 
     public static short GainOffset_Info(int slot, int gain, ref ushort gainValue, ref short offsetValue)
     {
-      return LANNOTRA.pac_i9017W_ReadGainOffset_Info(slot, gain, ref gainValue, ref offsetValue);
+      return NativeMethods.pac_i9017W_ReadGainOffset_Info(slot, gain, ref gainValue, ref offsetValue);
     }
 
     public static short SetLED(int slot, uint led)
     {
-      return LANNOTRA.pac_i9017W_SetLED(slot, led);
+      return NativeMethods.pac_i9017W_SetLED(slot, led);
     }
 
     private static string AscArr2Str(byte[] b)
@@ -83,7 +83,7 @@ namespace pac9017WNet
       return new UnicodeEncoding().GetString(buffer, 0, buffer.Length);
     }
 
-    private class LANNOTRA
+    private class NativeMethods
     {
       /// <summary>
       /// Each DllImport spells out the library name itself rather than using this constant.
