@@ -27,7 +27,7 @@ namespace pac9017WNet
       // must never write more than 32 bytes.
       byte[] libDate = new byte[32];
       NativeMethods.pac_i9017W_GetLibDate(libDate);
-      return pac9017W.AscArr2Str(libDate);
+      return AscArr2Str(libDate);
     }
 
     public static short Init(int slot)
@@ -73,7 +73,7 @@ namespace pac9017WNet
     {
       // Each input byte becomes one two-byte UTF-16 char; the whole result is read and the zero
       // padding after the text is cut off.
-      return System.Text.Encoding.Unicode.GetString(System.Text.Encoding.Convert(System.Text.Encoding.ASCII, System.Text.Encoding.Unicode, b)).TrimEnd('\0');
+      return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b)).TrimEnd('\0');
     }
 
     public static string Arr2Str(byte[] buffer)
